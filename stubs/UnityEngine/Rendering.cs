@@ -6,15 +6,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    // A blank texture: nothing is drawn, so no pixels are kept.
     public class Texture2D : Object
     {
-        public int width, height;
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
+        public Texture2D(int width, int height) { }
     }
 
     public class Material : Object
