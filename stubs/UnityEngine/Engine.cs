@@ -23,6 +23,9 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) => keys.Add(key);
 
+        // Every component of type T in the scene, in scene order.
+        internal static IEnumerable<T> All<T>() => scene.SelectMany(g => g.components).OfType<T>();
+
         /// <summary>
         /// Start runs once on each enabled behaviour before its first Update; then every enabled,
         /// started behaviour gets Update. Destroyed objects go at the end.
@@ -31,7 +34,7 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             Input.NextFrame();
-            List<MonoBehaviour> behaviours = scene.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+            List<MonoBehaviour> behaviours = All<MonoBehaviour>().ToList();
             foreach (MonoBehaviour behaviour in behaviours)
             {
                 if (behaviour.enabled && !behaviour.started)

@@ -73,8 +73,7 @@ namespace UnityEngine
         /// <summary>The object and its children leave the scene at the end of the frame.</summary>
         public static void Destroy(GameObject gameObject) => EngineHost.doomed.Add(gameObject);
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            EngineHost.scene.SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => EngineHost.All<T>().FirstOrDefault();
     }
 
     public class GameObject : Object

@@ -2,7 +2,6 @@
 // the scripts run outside Unity. Materials, renderers, the camera, ray casts and sound; nothing is drawn.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -94,7 +93,7 @@ namespace UnityEngine
         {
             hitInfo = default;
             float nearest = float.MaxValue;
-            foreach (Collider collider in EngineHost.scene.SelectMany(g => g.components).OfType<Collider>())
+            foreach (Collider collider in EngineHost.All<Collider>())
             {
                 Bounds b = collider.bounds;
                 float near = 0, far = float.MaxValue;
