@@ -20,6 +20,7 @@ public class CameraSwitchMenuView : MonoBehaviour
     
     private void Awake()
     {
+        startXValue = transform.position.x;
     }
 
     // Start is called before the first frame update

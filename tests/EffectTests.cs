@@ -128,17 +128,23 @@ public class EffectTests : SceneTest
     {
         var events = Add<GameEventsManager>();
         events.ActiveMenu = 2;
-        var view = Add<CameraSwitchMenuView>();
+        var placed = new GameObject("Menu camera");
+        placed.transform.position = new Vector3(5, 0, 0);
+        var view = placed.AddComponent<CameraSwitchMenuView>();
+        EngineHost.Frame();
+        Assert.Equal(5, view.transform.position.x);
+        Assert.Equal(2, events.ActiveMenu);
+
         view.switchMenu = true;
         Run(0.6f);
         Assert.Equal(-20, view.transform.position.x);
 
         view.switchMenu = false;
         Run(0.25f);
-        Assert.InRange(view.transform.position.x, -19, -1);
+        Assert.InRange(view.transform.position.x, -19, 4);
         Assert.Equal(2, events.ActiveMenu);
         Run(0.3f);
-        Assert.Equal(0, view.transform.position.x);
+        Assert.Equal(5, view.transform.position.x);
         Assert.Equal(0, events.ActiveMenu);
     }
 }
