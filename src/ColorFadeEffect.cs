@@ -40,9 +40,6 @@ public class ColorFadeEffect : MonoBehaviour
 
     void ShiftColor()
     {
-        float target;
-        target = transparentValue;
-
         Color color = new Color();
         if (ElementID == 0)
         {
@@ -56,7 +53,7 @@ public class ColorFadeEffect : MonoBehaviour
 
         // MoveTowards lands exactly on the target, so the equality checks below end the fade. At
         // speed 1, a fade from 1 to 0 takes one second.
-        color.a = Mathf.MoveTowards(color.a, target, fadingSpeed * Time.deltaTime);
+        color.a = Mathf.MoveTowards(color.a, transparentValue, fadingSpeed * Time.deltaTime);
         if (ElementID == 0)
         {
             elementText.color = color;
@@ -69,7 +66,7 @@ public class ColorFadeEffect : MonoBehaviour
 
         if (ElementID == 0)
         {
-            if (elementText.color.a == target)
+            if (elementText.color.a == transparentValue)
             {
                 fade = false;
             }
@@ -77,7 +74,7 @@ public class ColorFadeEffect : MonoBehaviour
 
         if (ElementID == 1)
         {
-            if (elementImage.color.a == target)
+            if (elementImage.color.a == transparentValue)
             {
                 fade = false;
             }

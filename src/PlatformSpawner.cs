@@ -210,9 +210,7 @@ public class PlatformSpawner : MonoBehaviour
                (AllPlatforms[platformIndex - 1].BoundZ) / 2;
         platformTransform.position = pos;
 
-        int newQuadrantValue = AllPlatforms[platformIndex].QuadrantValue;
-        
-        PushPlatformInTheSky(platformIndex, newQuadrantValue, true);
+        PushPlatformInTheSky(platformIndex, AllPlatforms[platformIndex].QuadrantValue, true);
     }
     
     void PushPlatformInTheSky(int platformIndex, int quadrantValue, bool firstSpawn)

@@ -25,8 +25,7 @@ public class SpawnFromAboveEffect : MonoBehaviour
         if (SpawnPosition == 1)
         {
             // Screen.width is in pixels, so this offset assumes a screen-space position.
-            float width = Screen.width;
-            maxValue = -width;
+            maxValue = -Screen.width;
         }
 
         basePositionY = transform.position.y;
