@@ -86,7 +86,7 @@ public class PlatformSpawner : MonoBehaviour
         platformToshift.StretchMesh(Random.Range(1, maxZVariation + 1));
         Vector3 pos = lastPlatform.transform.position;
         // Platforms are placed edge to edge: with BoundZ 2 and 4, the centres end up 3 apart.
-        pos.z += (lastPlatform.BoundZ) / 2 + (platformToshift.BoundZ) / 2;
+        pos.z += lastPlatform.BoundZ / 2 + platformToshift.BoundZ / 2;
         platformToshift.transform.position = pos;
 
         // The neighbouring slot is one step either way, wrapped so that 7+1 gives 0 and 0-1 gives
@@ -118,8 +118,8 @@ public class PlatformSpawner : MonoBehaviour
 
     void NeedPooling()
     {
-        Vector3 pos = (AllPlatforms[0]).transform.position;
-        pos.z += (AllPlatforms[0].BoundZ) / 2;
+        Vector3 pos = AllPlatforms[0].transform.position;
+        pos.z += AllPlatforms[0].BoundZ / 2;
 
         // Triggers when the far end of the front platform is level with or behind the camera.
         if (pos.z - MainCamera.position.z <= 0)
@@ -206,8 +206,8 @@ public class PlatformSpawner : MonoBehaviour
         AllPlatforms[platformIndex].StretchMesh(Random.Range(1, maxZVariation + 1));
         Transform platformTransform = AllPlatforms[platformIndex].transform;
         Vector3 pos = platformTransform.position;
-        pos.z = (AllPlatforms[platformIndex - 1].transform.position.z) + (AllPlatforms[platformIndex].BoundZ) / 2 +
-               (AllPlatforms[platformIndex - 1].BoundZ) / 2;
+        pos.z = AllPlatforms[platformIndex - 1].transform.position.z + AllPlatforms[platformIndex].BoundZ / 2 +
+               AllPlatforms[platformIndex - 1].BoundZ / 2;
         platformTransform.position = pos;
 
         PushPlatformInTheSky(platformIndex, AllPlatforms[platformIndex].QuadrantValue, true);
@@ -220,7 +220,7 @@ public class PlatformSpawner : MonoBehaviour
         if (firstSpawn)
         {
             // On the first spawn, later platforms start further out: index 3 gives 18.
-            Distance = (3 * (platformIndex * 2));
+            Distance = 3 * (platformIndex * 2);
         }
         else
         {
