@@ -17,7 +17,7 @@ public class ScoreHandler : MonoBehaviour
 
     public int CurrentUsingBallID;
 
-    public System.Action<ShopItem> ToSelectThe;
+    public System.Action<ShopItem> BallSelected;
 
     public string Balls_Unlocked = "0,";
 
@@ -100,12 +100,12 @@ public class ScoreHandler : MonoBehaviour
         }
     }
     
-    public void SaveUsingBallID(int id, ShopItem st)
+    public void SaveUsingBallID(int id, ShopItem item)
     {
         CurrentUsingBallID = id;
         PlayerPrefs.SetInt("UsingBall", CurrentUsingBallID);
 
-        ToSelectThe?.Invoke(st);
+        BallSelected?.Invoke(item);
         
     }
 }

@@ -13,7 +13,7 @@ public class ShopItem : MonoBehaviour
 
     void Start()
     {
-        FindObjectOfType<ScoreHandler>().ToSelectThe += SelectItem;
+        FindObjectOfType<ScoreHandler>().BallSelected += SelectItem;
     }
 
     public void SetTexture(Texture2D texture, int id, int price)
